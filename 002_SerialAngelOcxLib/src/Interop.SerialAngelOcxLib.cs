@@ -88,6 +88,74 @@ namespace SerialAngelOcxLib
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [DispId(2)]
         public virtual extern int UnInitMainWnd();
+        public virtual extern event _DSerialAngelOcxEvents_CallBackToUsrEventHandler CallBackToUsr;
+        public virtual extern event _DSerialAngelOcxEvents_OnUpdateBeforeEventHandler OnUpdateBefore;
+        public virtual extern event _DSerialAngelOcxEvents_OnGetFirmwareEventHandler OnGetFirmware;
+    }
+
+    /// <summary>
+    /// Coclass interface: `new SerialAngelOcx()` creates a SerialAngelOcxClass.
+    /// </summary>
+    [ComImport, Guid("EC738B14-BE48-4EDD-914F-ABC001205219"), CoClass(typeof(SerialAngelOcxClass))]
+    public interface SerialAngelOcx : _DSerialAngelOcx, _DSerialAngelOcxEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// Managed events of _DSerialAngelOcxEvents; the runtime joins a control's events to them through
+    /// the event provider named here.
+    /// </summary>
+    [ComEventInterface(typeof(_DSerialAngelOcxEvents), typeof(_DSerialAngelOcxEvents_EventProvider)), TypeLibType((short) 0x10), ComVisible(false)]
+    public interface _DSerialAngelOcxEvents_Event
+    {
+        event _DSerialAngelOcxEvents_CallBackToUsrEventHandler CallBackToUsr;
+        event _DSerialAngelOcxEvents_OnUpdateBeforeEventHandler OnUpdateBefore;
+        event _DSerialAngelOcxEvents_OnGetFirmwareEventHandler OnGetFirmware;
+    }
+
+    internal sealed partial class _DSerialAngelOcxEvents_EventProvider
+    {
+        event _DSerialAngelOcxEvents_CallBackToUsrEventHandler _DSerialAngelOcxEvents_Event.CallBackToUsr
+        {
+            add { add_CallBackToUsr(value); }
+            remove { remove_CallBackToUsr(value); }
+        }
+
+        event _DSerialAngelOcxEvents_OnUpdateBeforeEventHandler _DSerialAngelOcxEvents_Event.OnUpdateBefore
+        {
+            add { add_OnUpdateBefore(value); }
+            remove { remove_OnUpdateBefore(value); }
+        }
+
+        event _DSerialAngelOcxEvents_OnGetFirmwareEventHandler _DSerialAngelOcxEvents_Event.OnGetFirmware
+        {
+            add { add_OnGetFirmware(value); }
+            remove { remove_OnGetFirmware(value); }
+        }
+
+        /// <summary>
+        /// Unadvises every listed sink and releases the connection point; Dispose calls it.
+        /// </summary>
+        public void Finalize()
+        {
+            System.Threading.Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    foreach (_DSerialAngelOcxEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
+                    {
+                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                }
+            } catch (System.Exception ) {
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this);
+            }
+        }
     }
 
     /// <summary>
