@@ -38,4 +38,20 @@ public class EventProviderTests
         source.OnGetFirmware("COM4", 9600);
         Assert.Empty(seen);
     }
+
+    [Fact]
+    public void ProviderFinalizerUnadvisesItsSinks()
+    {
+        var source = new SerialAngelOcxEventSource();
+        Type providerType = typeof(_DSerialAngelOcxEvents_Event).GetCustomAttribute<ComEventInterfaceAttribute>().EventProvider;
+        var events = (_DSerialAngelOcxEvents_Event) Activator.CreateInstance(providerType, source);
+        var seen = new List<string>();
+        events.OnGetFirmware += (strComName, nBaudeRate) => seen.Add("OnGetFirmware " + strComName + " " + nBaudeRate);
+
+        // Calls the finalizer as the garbage collector does for a provider that was never disposed.
+        providerType.GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(events, null);
+        GC.SuppressFinalize(events);
+        source.OnGetFirmware("COM4", 9600);
+        Assert.Empty(seen);
+    }
 }

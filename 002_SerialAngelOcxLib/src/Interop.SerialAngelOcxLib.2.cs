@@ -214,7 +214,7 @@ namespace SerialAngelOcxLib
         {
             // Runs the finalizer's cleanup now, then suppresses finalization so that cleanup does
             // not run a second time.
-            this.Finalize();
+            this.ReleaseConnectionPoint();
             System.GC.SuppressFinalize(this);
         }
 	}

@@ -133,10 +133,16 @@ namespace SerialAngelOcxLib
             remove { remove_OnGetFirmware(value); }
         }
 
+        ~_DSerialAngelOcxEvents_EventProvider()
+        {
+            ReleaseConnectionPoint();
+        }
+
         /// <summary>
-        /// Unadvises every listed sink and releases the connection point; Dispose calls it.
+        /// Unadvises every listed sink and releases the connection point; Dispose and the finalizer
+        /// call it.
         /// </summary>
-        public void Finalize()
+        private void ReleaseConnectionPoint()
         {
             System.Threading.Monitor.Enter(this);
             try
