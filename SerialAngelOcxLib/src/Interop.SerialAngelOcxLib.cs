@@ -60,7 +60,7 @@ namespace SerialAngelOcxLib
     /// The control's coclass; calls resolve by DispId through the dispatch interface, so each
     /// DispId must match the control's type library.
     /// </summary>
-    [ComImport, Guid("7A2D0F5C-C55F-4A89-8F85-010534B4A2CD"), TypeLibType((short) 0x22), ClassInterface((short) 0), ComSourceInterfaces("SerialAngelOcxLib._DSerialAngelOcxEvents\0\0")]
+    [ComImport, Guid("7A2D0F5C-C55F-4A89-8F85-010534B4A2CD"), TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("SerialAngelOcxLib._DSerialAngelOcxEvents\0\0")]
     public class SerialAngelOcxClass : _DSerialAngelOcx, SerialAngelOcx, _DSerialAngelOcxEvents_Event
     {
         /// <summary>
@@ -105,7 +105,7 @@ namespace SerialAngelOcxLib
     /// Managed events of _DSerialAngelOcxEvents; the runtime joins a control's events to them through
     /// the event provider named here.
     /// </summary>
-    [ComEventInterface(typeof(_DSerialAngelOcxEvents), typeof(_DSerialAngelOcxEvents_EventProvider)), TypeLibType((short) 0x10), ComVisible(false)]
+    [ComEventInterface(typeof(_DSerialAngelOcxEvents), typeof(_DSerialAngelOcxEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
     public interface _DSerialAngelOcxEvents_Event
     {
         event _DSerialAngelOcxEvents_CallBackToUsrEventHandler CallBackToUsr;
@@ -165,10 +165,10 @@ namespace SerialAngelOcxLib
     }
 
     /// <summary>
-    /// Dispatch-only interface (InterfaceType 2), so member order is irrelevant and binding goes by
-    /// DispId alone.
+    /// Dispatch-only interface (InterfaceIsIDispatch), so member order is irrelevant and binding goes
+    /// by DispId alone.
     /// </summary>
-    [ComImport, Guid("EC738B14-BE48-4EDD-914F-ABC001205219"), TypeLibType((short) 0x1000), InterfaceType((short) 2)]
+    [ComImport, Guid("EC738B14-BE48-4EDD-914F-ABC001205219"), TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _DSerialAngelOcx
     {
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
@@ -195,7 +195,7 @@ namespace SerialAngelOcxLib
     /// Source interface the control raises events on; DispIds 1 to 3 must match the sink helper's
     /// methods.
     /// </summary>
-    [ComImport, Guid("177E99EC-A4E0-4EDA-819B-3CF339E5E4B5"), TypeLibType((short) 0x1000), InterfaceType((short) 2)]
+    [ComImport, Guid("177E99EC-A4E0-4EDA-819B-3CF339E5E4B5"), TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _DSerialAngelOcxEvents
     {
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
