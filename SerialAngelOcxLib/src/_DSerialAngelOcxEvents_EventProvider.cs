@@ -20,9 +20,9 @@ namespace SerialAngelOcxLib
 			IConnectionPoint tmp;
 			// This identifies the outgoing event interface whose connection point the control
 			// exposes.
-			Guid g = new Guid(new byte[]{236,153,126,23,224,164,218,78,129,155,60,243,57,229,228,181});
+			Guid g = typeof(_DSerialAngelOcxEvents).GUID;
 			m_ConnectionPointContainer.FindConnectionPoint(ref g, out tmp);
-			m_ConnectionPoint = (IConnectionPoint)tmp;
+			m_ConnectionPoint = tmp;
 			// The list is created together with the connection point, so the two are either both
 			// null or both set.
 			m_aEventSinkHelpers = new ArrayList();
@@ -71,7 +71,7 @@ namespace SerialAngelOcxLib
                         _DSerialAngelOcxEvents_SinkHelper sinkHelper = (_DSerialAngelOcxEvents_SinkHelper)m_aEventSinkHelpers[i];
                         // Only the first matching sink is removed, so a handler added twice has to
                         // be removed twice.
-                        if ((sinkHelper.m_CallBackToUsrDelegate != null) && (sinkHelper.m_CallBackToUsrDelegate.Equals(Delegate) == true))
+                        if ((sinkHelper.m_CallBackToUsrDelegate != null) && (sinkHelper.m_CallBackToUsrDelegate.Equals(Delegate)))
                         {
                             m_aEventSinkHelpers.RemoveAt(i);
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -127,7 +127,7 @@ namespace SerialAngelOcxLib
                     for (int i = 0; i < cnt; i++)
                     {
                         _DSerialAngelOcxEvents_SinkHelper sinkHelper = (_DSerialAngelOcxEvents_SinkHelper)m_aEventSinkHelpers[i];
-                        if ((sinkHelper.m_OnUpdateBeforeDelegate != null) && (sinkHelper.m_OnUpdateBeforeDelegate.Equals(Delegate) == true))
+                        if ((sinkHelper.m_OnUpdateBeforeDelegate != null) && (sinkHelper.m_OnUpdateBeforeDelegate.Equals(Delegate)))
                         {
                             m_aEventSinkHelpers.RemoveAt(i);
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -180,7 +180,7 @@ namespace SerialAngelOcxLib
                     for (int i = 0; i < cnt; i++)
                     {
                         _DSerialAngelOcxEvents_SinkHelper sinkHelper = (_DSerialAngelOcxEvents_SinkHelper)m_aEventSinkHelpers[i];
-                        if ((sinkHelper.m_OnGetFirmwareDelegate != null) && (sinkHelper.m_OnGetFirmwareDelegate.Equals(Delegate) == true))
+                        if ((sinkHelper.m_OnGetFirmwareDelegate != null) && (sinkHelper.m_OnGetFirmwareDelegate.Equals(Delegate)))
                         {
                             m_aEventSinkHelpers.RemoveAt(i);
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
