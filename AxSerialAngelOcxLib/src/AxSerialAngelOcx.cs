@@ -2,7 +2,6 @@ using SerialAngelOcxLib;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using AxHost = System.Windows.Forms.AxHost;
 
 namespace AxSerialAngelOcxLib
 {
@@ -80,8 +79,7 @@ namespace AxSerialAngelOcxLib
             {
                 // The int result is returned to the caller unchanged; this wrapper assigns it no
                 // meaning.
-                int result = this.ocx.InitMainWnd();
-                return result;
+                return this.ocx.InitMainWnd();
             }
         }
 
@@ -92,8 +90,7 @@ namespace AxSerialAngelOcxLib
                 throw new AxHost.InvalidActiveXStateException("UnInitMainWnd", AxHost.ActiveXInvokeKind.MethodInvoke);
             } else
             {
-                int result = this.ocx.UnInitMainWnd();
-                return result;
+                return this.ocx.UnInitMainWnd();
             }
         }
 
@@ -104,8 +101,7 @@ namespace AxSerialAngelOcxLib
                 throw new AxHost.InvalidActiveXStateException("SetBKColor", AxHost.ActiveXInvokeKind.MethodInvoke);
             } else
             {
-                int result = this.ocx.SetBKColor(nRGBValue);
-                return result;
+                return this.ocx.SetBKColor(nRGBValue);
             }
         }
 
@@ -116,8 +112,7 @@ namespace AxSerialAngelOcxLib
                 throw new AxHost.InvalidActiveXStateException("SetComBaudeRate", AxHost.ActiveXInvokeKind.MethodInvoke);
             } else
             {
-                int result = this.ocx.SetComBaudeRate(strComName, nBaudeRate);
-                return result;
+                return this.ocx.SetComBaudeRate(strComName, nBaudeRate);
             }
         }
 
@@ -161,7 +156,7 @@ namespace AxSerialAngelOcxLib
             try {
                 // A failed cast is swallowed and leaves ocx null, so every wrapper method below
                 // then throws InvalidActiveXStateException instead of calling the control.
-                this.ocx = ((SerialAngelOcxLib._DSerialAngelOcx)(this.GetOcx()));
+                this.ocx = (SerialAngelOcxLib._DSerialAngelOcx) this.GetOcx();
             } catch (System.Exception ) {
             }
         }
@@ -173,7 +168,7 @@ namespace AxSerialAngelOcxLib
         internal void RaiseOnCallBackToUsr(object sender, _DSerialAngelOcxEvents_CallBackToUsrEvent e)
         {
             // With no subscribers the control's notification is dropped silently.
-            if ((CallBackToUsr != null))
+            if (CallBackToUsr != null)
             {
                 CallBackToUsr(sender, e);
             }
@@ -185,7 +180,7 @@ namespace AxSerialAngelOcxLib
         /// </summary>
         internal void RaiseOnOnUpdateBefore(object sender, _DSerialAngelOcxEvents_OnUpdateBeforeEvent e)
         {
-            if ((OnUpdateBefore != null))
+            if (OnUpdateBefore != null)
             {
                 OnUpdateBefore(sender, e);
             }
@@ -193,7 +188,7 @@ namespace AxSerialAngelOcxLib
 
         internal void RaiseOnOnGetFirmware(object sender, _DSerialAngelOcxEvents_OnGetFirmwareEvent e)
         {
-            if ((OnGetFirmware != null))
+            if (OnGetFirmware != null)
             {
                 OnGetFirmware(sender, e);
             }
