@@ -174,11 +174,7 @@ namespace AxSerialAngelOcxLib
             }
         }
 
-        /// <summary>
-        /// The doubled "OnOn" in the name comes from prefixing "RaiseOn" to the event name
-        /// OnUpdateBefore.
-        /// </summary>
-        internal void RaiseOnOnUpdateBefore(object sender, _DSerialAngelOcxEvents_OnUpdateBeforeEvent e)
+        internal void RaiseOnUpdateBefore(object sender, _DSerialAngelOcxEvents_OnUpdateBeforeEvent e)
         {
             if (OnUpdateBefore != null)
             {
@@ -186,7 +182,7 @@ namespace AxSerialAngelOcxLib
             }
         }
 
-        internal void RaiseOnOnGetFirmware(object sender, _DSerialAngelOcxEvents_OnGetFirmwareEvent e)
+        internal void RaiseOnGetFirmware(object sender, _DSerialAngelOcxEvents_OnGetFirmwareEvent e)
         {
             if (OnGetFirmware != null)
             {

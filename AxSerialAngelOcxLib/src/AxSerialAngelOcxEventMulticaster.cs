@@ -32,12 +32,12 @@ namespace AxSerialAngelOcxLib {
         
         public virtual void OnUpdateBefore(string strFile, string strComName, int nBaudeRate) {
             _DSerialAngelOcxEvents_OnUpdateBeforeEvent e = new _DSerialAngelOcxEvents_OnUpdateBeforeEvent(strFile, strComName, nBaudeRate);
-            this.parent.RaiseOnOnUpdateBefore(parent, e);
+            this.parent.RaiseOnUpdateBefore(parent, e);
         }
         
         public virtual void OnGetFirmware(string strComName, int nBaudeRate) {
             _DSerialAngelOcxEvents_OnGetFirmwareEvent e = new _DSerialAngelOcxEvents_OnGetFirmwareEvent(strComName, nBaudeRate);
-            this.parent.RaiseOnOnGetFirmware(parent, e);
+            this.parent.RaiseOnGetFirmware(parent, e);
         }
     }
 }
